@@ -823,6 +823,11 @@ namespace ZBCommonControls
 			if (_selectedIndex != -1)
 			{
 				Image img = ((ImageComboItem)Items[_selectedIndex]).Image;
+				if (img != null)
+				{
+					e.Graphics.DrawImage( img, textRect.X, textRect.Y + (textRect.Height - img.Height) / 2, img.Width, img.Height );
+					textRect = new Rectangle( textRect.X + img.Width + 2, textRect.Y, textRect.Width - img.Width - 2, textRect.Height );
+				}
 			}
 
 			StringFormat format = Graphics.SetStringFormat( ContentAlignment.MiddleLeft );

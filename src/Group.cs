@@ -85,6 +85,7 @@ namespace ZBCommonControls
 				}
 				catch {}
 			}
+			base.Dispose(disposing);
 		}
 
 		#endregion
@@ -138,9 +139,7 @@ namespace ZBCommonControls
 			set
 			{
 				_corners = value;
-				// Invalidate(Region) repaints only the window region; when Region is null the
-				// whole control is repainted.
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 
@@ -160,7 +159,7 @@ namespace ZBCommonControls
 			set
 			{
 				_styleDisabled = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 
@@ -180,7 +179,7 @@ namespace ZBCommonControls
 			set
 			{
 				_styleNormal = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 
@@ -196,7 +195,7 @@ namespace ZBCommonControls
 			set
 			{
 				_headerSize = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 
@@ -212,7 +211,7 @@ namespace ZBCommonControls
 			set
 			{
 				_headerPosition = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 
@@ -228,7 +227,7 @@ namespace ZBCommonControls
                 if (_text != value)
                 {
                     _text = value;
-                    Invalidate(Region);
+                    Invalidate();
                     OnTextChanged(EventArgs.Empty);
                 }
             }
@@ -241,7 +240,7 @@ namespace ZBCommonControls
 			set
 			{
 				_textAlign = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 			get
 			{
@@ -260,7 +259,7 @@ namespace ZBCommonControls
             set
             {
                 _icon = value;                
-                Invalidate(Region);
+                Invalidate();
             }
         }
 
@@ -415,7 +414,7 @@ namespace ZBCommonControls
 			}
 			
 			// draw header
-			if (_headerPosition != Enums.HeaderPosition.Top)
+			if (_headerPosition != Enums.HeaderPosition.None)
 			{
 				// For left header position draw text rotated 270 degrees
 				if (_headerPosition == Enums.HeaderPosition.Left)

@@ -61,7 +61,7 @@ namespace ZBCommonControls
 			set
 			{
 				_corners = value;
-				Invalidate(this.Region);
+				Invalidate();
 			}
 		}
 		[Category("Appearance"), Bindable(true), RefreshProperties(RefreshProperties.All)]
@@ -89,7 +89,7 @@ namespace ZBCommonControls
 			set
 			{
 				_bar_size = value;
-				Invalidate(this.Region);
+				Invalidate();
 			}
 		}
 		[Category("Appearance"), Browsable(true)]
@@ -99,7 +99,7 @@ namespace ZBCommonControls
 			set
 			{
 				_textAlign = value;
-				Invalidate(this.Region);
+				Invalidate();
 			}
 		}
 
@@ -111,7 +111,7 @@ namespace ZBCommonControls
 			set
 			{
 				_percentage = value;
-				Invalidate(this.Region);
+				Invalidate();
 			}
 		}
 		public int Interval
@@ -123,7 +123,7 @@ namespace ZBCommonControls
 			set
 			{
 				timer.Interval = value;
-				Invalidate(this.Region);
+				Invalidate();
 			}
 		}
 

@@ -501,6 +501,7 @@ namespace ZBCommonControls
 			// The inner box is a separate control, so enabling has to be copied to it for typing
 			// to stop.
 			control.Enabled = Enabled;
+			control.Visible = Enabled || !_hideWhenDisabled;
 			base.OnEnabledChanged(e);
 		}
 
@@ -646,8 +647,7 @@ namespace ZBCommonControls
 			set
 			{
 				_corners = value;
-				// CreateRegion returns the control's Region, which may be null; a null region
-				// invalidates the whole control.
+				// CreateRegion returns the control's Region, or the whole control when it has none.
 				Invalidate(CreateRegion());
 			}
 		}
@@ -847,7 +847,7 @@ namespace ZBCommonControls
 
 		private Region CreateRegion()
 		{
-            return Region;
+            return Region ?? new Region(ClientRectangle);
 		}
 
 
