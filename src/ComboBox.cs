@@ -819,23 +819,19 @@ namespace ZBCommonControls
 			    style.BorderWidth,
 			    hasShadow );
 
-			// Draw item image, if any.
+			// Item image, if any.
+			Image img = null;
 			if (_selectedIndex != -1)
 			{
-				Image img = ((ImageComboItem)Items[_selectedIndex]).Image;
-				if (img != null)
-				{
-					e.Graphics.DrawImage( img, textRect.X, textRect.Y + (textRect.Height - img.Height) / 2, img.Width, img.Height );
-					textRect = new Rectangle( textRect.X + img.Width + 2, textRect.Y, textRect.Width - img.Width - 2, textRect.Height );
-				}
+				img = ((ImageComboItem)Items[_selectedIndex]).Image;
 			}
 
 			StringFormat format = Graphics.SetStringFormat( ContentAlignment.MiddleLeft );
 			format.FormatFlags = StringFormatFlags.NoWrap;
 			format.Trimming = StringTrimming.EllipsisCharacter;
 
-			// Draw text.
-			Graphics.DrawString( e, Text, style.Font, style.TextColor, textRect, format );
+			// Draw the item image, if any, then the text.
+			Graphics.DrawIconString( e, textRect, Text, format, style.Font, style.TextColor, img );
 
 			// Draw the error icon, if required.
 			if (Enabled && Error)

@@ -48,19 +48,10 @@ namespace ZBCommonControls
 				e.Graphics.FillRectangle(brush, bounds);
 			}
 
-			int x = bounds.X + 2;
-			if (item.Image != null)
-			{
-				e.Graphics.DrawImage(item.Image, x, bounds.Y + (bounds.Height - item.Image.Height) / 2, item.Image.Width, item.Image.Height);
-				x += item.Image.Width + 2;
-			}
-
 			StringFormat format = Graphics.SetStringFormat(ContentAlignment.MiddleLeft);
 			format.FormatFlags = StringFormatFlags.NoWrap;
-			using (SolidBrush brush = new SolidBrush(textColor))
-			{
-				e.Graphics.DrawString(item.Item, Font, brush, new Rectangle(x, bounds.Y, bounds.Right - x, bounds.Height), format);
-			}
+			Rectangle content = new Rectangle(bounds.X + 2, bounds.Y, bounds.Width - 2, bounds.Height);
+			Graphics.DrawIconString(new PaintEventArgs(e.Graphics, bounds), content, item.Item, format, Font, textColor, item.Image);
 		}
 
 		/// <summary>
