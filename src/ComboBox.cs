@@ -1261,7 +1261,7 @@ namespace ZBCommonControls
 		{
 			// Put into error mode...
 			error = new System.Windows.Forms.ToolTip();
-			error.AutoPopDelay = 0;
+			error.AutoPopDelay = 32767; // The longest a tooltip stays up; a timer refuses 0.
 			error.InitialDelay = 250;
 			error.ReshowDelay = 250;
 			error.ShowAlways = true;

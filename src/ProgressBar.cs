@@ -142,7 +142,7 @@ namespace ZBCommonControls
 
 			// _step is Width/200, so the filled width is Width * Percentage / 100: at Width 200
 			// and Percentage 50, 1 * 50 * 2 = 100 pixels. Percentage is expected in 0 to 100.
-			Rectangle area = new Rectangle(back.X, back.Y, (int)(_step * this._percentage * 2), _bar_size);
+			Rectangle area = new Rectangle(back.X, back.Y, (int)(_step * this._percentage * 2), back.Height);
 			Rectangle bar = new Rectangle((int)_move - _move_size, back.Y, _move_size, _move_size);
 			System.Drawing.Drawing2D.LinearGradientBrush brush = Graphics.GetGradientBrush(bar, drawStyle.Bar);
 

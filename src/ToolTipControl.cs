@@ -25,7 +25,7 @@ namespace ZBCommonControls
 			set
 			{
 				_corners = value;
-				Invalidate(Region);
+				Invalidate();
 			}
 		}
 	}

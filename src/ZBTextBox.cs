@@ -376,7 +376,7 @@ namespace ZBCommonControls
 			//HACK - Creamos un nuevo error ToolTip porque el SetToolTip de un control donde previamente se le ha puesto un toolTip, no lo sustituye, y produce un efecto indeseado (unos tooltips anidados)
 			error = new ToolTip();
 			// InitialDelay and ReshowDelay are in milliseconds.
-			error.AutoPopDelay = 0;
+			error.AutoPopDelay = 32767; // The longest a tooltip stays up; a timer refuses 0.
 			error.InitialDelay = 250;
 			error.ReshowDelay = 250;
 			error.ShowAlways = true;

@@ -19,6 +19,16 @@ namespace ZBCommonControls.Tests
 			return false;
 		}
 
+		static void WaitForBlock(ProgressBar bar)
+		{
+			for (int i = 0; i < 40 && !ShowsBlock(bar, 200); i++)
+			{
+				Thread.Sleep(20);
+				Application.DoEvents();
+			}
+			Assert.True(ShowsBlock(bar, 200));
+		}
+
 		[Fact]
 		public void FillsPercentageOfWidthAndDrawsText()
 		{
@@ -40,15 +50,23 @@ namespace ZBCommonControls.Tests
 			Ui.Show(bar);
 			Assert.False(ShowsBlock(bar, 200));
 
-			for (int i = 0; i < 40 && !ShowsBlock(bar, 200); i++)
-			{
-				Thread.Sleep(20);
-				Application.DoEvents();
-			}
-			Assert.True(ShowsBlock(bar, 200));
+			WaitForBlock(bar);
 
 			bar.Enabled = false;
 			Ui.AssertColor(Color.White, Ui.Paint(bar), 50, 15);
+		}
+
+		[Fact]
+		public void MovingBlockStaysInsideFace()
+		{
+			ProgressBar bar = new ProgressBar { Bounds = new Rectangle(0, 0, 200, 30), Percentage = 100, Interval = 5 };
+			Ui.Show(bar);
+			WaitForBlock(bar);
+
+			// The face is 14 high in the middle of 30, its bottom border on row 21.
+			Bitmap b = Ui.Paint(bar);
+			for (int x = 0; x < 200; x++)
+				Ui.AssertColor(bar.Parent.BackColor, b, x, 22);
 		}
 	}
 }

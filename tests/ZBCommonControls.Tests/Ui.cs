@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -52,6 +53,19 @@ namespace ZBCommonControls.Tests
 		public static void Raise(Control c, string method, EventArgs e)
 		{
 			c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+		}
+
+		/// <summary>
+		/// Rests the pointer on the control: MouseEnter, then messages pumped for the time given.
+		/// </summary>
+		public static void Rest(Control c, int milliseconds)
+		{
+			Raise(c, "OnMouseEnter", EventArgs.Empty);
+			for (int waited = 0; waited < milliseconds; waited += 20)
+			{
+				Thread.Sleep(20);
+				Application.DoEvents();
+			}
 		}
 
 		public static Bitmap Filled(Color color, int size)
