@@ -711,6 +711,7 @@ namespace ZBCommonControls
 			Invalidate( ButtonRectangle );
 			DroppedDown = !DroppedDown;
 			Focus();
+			base.OnMouseDown( e );
 		}
 
 		/// <summary>
@@ -720,6 +721,7 @@ namespace ZBCommonControls
 		{
 			Pressed = false;
 			Invalidate( ButtonRectangle );
+			base.OnMouseUp( e );
 		}
 
 
@@ -853,7 +855,7 @@ namespace ZBCommonControls
 
 				// pen design issue : corners are decreased by one to accommodate the pen width
 				Corners correctedCorners = new Corners( this.Corners.TopLeft - 1, this.Corners.TopRight - 1, this.Corners.BottomLeft - 1, this.Corners.BottomRight - 1 );
-				GraphicsPath roundedButtonBorder = Graphics.GetRoundedRectanglePath( buttonRect, this.Corners );
+				GraphicsPath roundedButtonBorder = Graphics.GetRoundedRectanglePath( buttonRect, correctedCorners );
 				if (hasShadow)
 				{
 					LinearGradientBrush brush = null;
@@ -958,6 +960,7 @@ namespace ZBCommonControls
 			container.HideDropDown();
 			Form parentForm = this.FindForm();
 			parentForm.RemoveOwnedForm( container );
+			parentForm.Move -= new EventHandler( ComboBox_Move );
 			activationListener.ReleaseHandle(); // Stop get events from the parent form.
 			_droppedDown = false;
 			FindForm().LostFocus -= new EventHandler( ComboBox_LostFocus );
@@ -999,7 +1002,8 @@ namespace ZBCommonControls
 			int w;
 			if (itemWidth != 300) // No point checking 300 times!
 			{
-				w = GetStringWidth(this.CreateGraphics(), item, GetCurrentStyle().Font);
+				using (System.Drawing.Graphics graphics = this.CreateGraphics())
+					w = GetStringWidth(graphics, item, GetCurrentStyle().Font);
 				if (w > 300)
 				{
 					w = 300; // Max width.
@@ -1013,8 +1017,9 @@ namespace ZBCommonControls
 			theitem.Item = item;
 			theitem.Key = key == string.Empty ? item : key;
 			theitem.Image = image;
+			LoadDictionary();
 			container.Control.Items.Add(theitem);
-			itemKeys.Add(theitem.Key, theitem);
+			itemKeys[theitem.Key] = theitem;
 			isDictionaryReady = true;
 		}
 
@@ -1027,7 +1032,9 @@ namespace ZBCommonControls
 			// Update the width of the combo.
 			if (itemWidth != 300) // No point checking 300 times!
 			{
-				int w = GetStringWidth( this.CreateGraphics(), item.Item, GetCurrentStyle().Font );
+				int w;
+				using (System.Drawing.Graphics graphics = this.CreateGraphics())
+					w = GetStringWidth( graphics, item.Item, GetCurrentStyle().Font );
 				if (w > 300)
 				{
 					w = 300; // Max width.
@@ -1037,9 +1044,10 @@ namespace ZBCommonControls
 					itemWidth = w;
 				}
 			}
+			LoadDictionary();
 			// Add to the container.
 			container.Control.Items.Add( item );
-			itemKeys.Add( item.Key, item );
+			itemKeys[item.Key] = item;
 			isDictionaryReady = true;
 		}
 
@@ -1063,9 +1071,10 @@ namespace ZBCommonControls
 					itemWidth = w;
 				}
 			}
+			LoadDictionary();
 			// Add to the container.
 			container.Control.Items.Add( item );
-			itemKeys.Add( item.Key, item );
+			itemKeys[item.Key] = item;
 			isDictionaryReady = true;
 		}
 
@@ -1112,7 +1121,9 @@ namespace ZBCommonControls
 		public void AddSeparator( Color backColour, string szLabel, string szKey, Image img )
 		{
 			// Update the width of the combo.
-			int w = GetStringWidth( this.CreateGraphics(), szLabel, GetCurrentStyle().Font );
+			int w;
+			using (System.Drawing.Graphics graphics = this.CreateGraphics())
+				w = GetStringWidth( graphics, szLabel, GetCurrentStyle().Font );
 			if (w > 300)
 			{
 				w = 300; // Max width.
@@ -1128,8 +1139,9 @@ namespace ZBCommonControls
 			so.Image = img;
 			so.BackColour = backColour;
 
+			LoadDictionary();
 			container.Control.Items.Add( so );
-			itemKeys.Add( so.Key, so );
+			itemKeys[so.Key] = so;
 			isDictionaryReady = true;
 		}
 
@@ -1187,6 +1199,7 @@ namespace ZBCommonControls
 			{
 				AddItem( items[i], g );
 			}
+			g.Dispose();
 		}
 
 
@@ -1226,7 +1239,7 @@ namespace ZBCommonControls
 		/// <returns>The zero-based index of the key, or -1 if the key is not found in the list.</returns>
 		public int FindItem( string key )
 		{
-			return container.Control.Items.IndexOf(ItemKeys[key]);
+			return ItemKeys.ContainsKey(key) ? container.Control.Items.IndexOf(ItemKeys[key]) : -1;
 		}
 
 
@@ -1260,6 +1273,7 @@ namespace ZBCommonControls
 		public void SetError( string message )
 		{
 			// Put into error mode...
+			if (error != null) error.Dispose();
 			error = new System.Windows.Forms.ToolTip();
 			error.AutoPopDelay = 32767; // The longest a tooltip stays up; a timer refuses 0.
 			error.InitialDelay = 250;
@@ -1300,6 +1314,8 @@ namespace ZBCommonControls
 			stringFormat.SetMeasurableCharacterRanges( characterRanges );
 			stringRegions = graphics.MeasureCharacterRanges( text, font, rect, stringFormat );
 			rect = stringRegions[0].GetBounds( graphics );
+			stringRegions[0].Dispose();
+			stringFormat.Dispose();
 
 			return (int)(rect.Right + 4.0f);
 		}
@@ -1316,8 +1332,10 @@ namespace ZBCommonControls
 				while (index < ItemCount)
 				{
 					ImageComboItem item = (container.Control.Items[index] as ImageComboItem);
-					itemKeys.Add( item.Key, item );
-					int w = GetStringWidth( this.CreateGraphics(), item.Item, GetCurrentStyle().Font ) + 10;
+					itemKeys[item.Key] = item;
+					int w;
+					using (System.Drawing.Graphics graphics = this.CreateGraphics())
+						w = GetStringWidth( graphics, item.Item, GetCurrentStyle().Font ) + 10;
 					if (w > Width + 200)
 					{
 						w = Width + 200; // Max width.

@@ -4,7 +4,10 @@ namespace ZBCommonControls
 {
     static class DefaultControlValues
     {
-        public static readonly Corners Corners = new Corners(3, 3, 3, 3);
+        /// <summary>
+        /// A new instance each time, so that editing one control's corners leaves the others alone.
+        /// </summary>
+        public static Corners Corners { get { return new Corners(3, 3, 3, 3); } }
 
         public static readonly Color BorderColor = System.Drawing.Color.Black;
 

@@ -48,6 +48,7 @@ namespace ZBCommonControls
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing) timer.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -143,28 +144,34 @@ namespace ZBCommonControls
 			// _step is Width/200, so the filled width is Width * Percentage / 100: at Width 200
 			// and Percentage 50, 1 * 50 * 2 = 100 pixels. Percentage is expected in 0 to 100.
 			Rectangle area = new Rectangle(back.X, back.Y, (int)(_step * this._percentage * 2), back.Height);
-			Rectangle bar = new Rectangle((int)_move - _move_size, back.Y, _move_size, _move_size);
+			Rectangle bar = new Rectangle((int)_move - _move_size, back.Y, _move_size, back.Height);
 			System.Drawing.Drawing2D.LinearGradientBrush brush = Graphics.GetGradientBrush(bar, drawStyle.Bar);
 
-			e.Graphics.Clip = new Region(gpbackground);
-			e.Graphics.FillPath(Graphics.GetGradientBrush(back, drawStyle.Background), Graphics.GetRoundedRectanglePath(back, _corners));
+			e.Graphics.SetClip(gpbackground);
+			using (LinearGradientBrush background = Graphics.GetGradientBrush(back, drawStyle.Background))
+				e.Graphics.FillPath(background, gpbackground);
 
 			if (Enabled) //El color de la barra de carga solo aparece si el progressBar está habilitado
 			{
-				e.Graphics.FillRectangle(new SolidBrush(drawStyle.Bar.Color1), area);
+				using (SolidBrush done = new SolidBrush(drawStyle.Bar.Color1))
+					e.Graphics.FillRectangle(done, area);
 				// Clipping to the filled area keeps the moving block from showing past the current
 				// progress.
-				e.Graphics.Clip = new Region(area);
+				e.Graphics.SetClip(area);
 				e.Graphics.FillRectangle(brush, bar);
 			}
 
-            e.Graphics.Clip = new Region();
+            e.Graphics.ResetClip();
             if (drawStyle.BorderWidth > 0)
             {
                 Graphics.DrawBorder(e, gpbackground, drawStyle.BorderColor, drawStyle.BorderWidth);
             }
 			//Dibuja el texto
-			e.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), new Rectangle(0, 0, this.Width, this.Height), Graphics.SetStringFormat(_textAlign));
+			using (SolidBrush textBrush = new SolidBrush(ForeColor))
+			using (StringFormat format = Graphics.SetStringFormat(_textAlign))
+				e.Graphics.DrawString(Text, Font, textBrush, new Rectangle(0, 0, this.Width, this.Height), format);
+			brush.Dispose();
+			gpbackground.Dispose();
 		}
 
 		protected override void OnEnabledChanged(EventArgs e)

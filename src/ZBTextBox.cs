@@ -374,6 +374,7 @@ namespace ZBCommonControls
 		public void SetError(string message)
 		{
 			//HACK - Creamos un nuevo error ToolTip porque el SetToolTip de un control donde previamente se le ha puesto un toolTip, no lo sustituye, y produce un efecto indeseado (unos tooltips anidados)
+			if (error != null) error.Dispose();
 			error = new ToolTip();
 			// InitialDelay and ReshowDelay are in milliseconds.
 			error.AutoPopDelay = 32767; // The longest a tooltip stays up; a timer refuses 0.
@@ -573,7 +574,7 @@ namespace ZBCommonControls
 			}
 		}
 		[RefreshProperties(RefreshProperties.All), NotifyParentProperty(true)]
-		[DefaultValueAttribute(1)]
+		[DefaultValueAttribute(0)]
 		public int BorderWidth { get; set; }
 	}
 
@@ -820,7 +821,9 @@ namespace ZBCommonControls
 			{
 				Rectangle rectangle = Graphics.ControlGetBackground(this.Size, currentStyle.BorderWidth, notFlat);
 
-				e.Graphics.FillPath(new TextureBrush(this.BackgroundTexture), Graphics.GetRoundedRectanglePath(rectangle, Corners));
+				using (TextureBrush brush = new TextureBrush(this.BackgroundTexture))
+				using (System.Drawing.Drawing2D.GraphicsPath path = Graphics.GetRoundedRectanglePath(rectangle, Corners))
+					e.Graphics.FillPath(brush, path);
 			}
 		}
 

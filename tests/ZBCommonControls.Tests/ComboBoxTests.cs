@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
@@ -86,12 +85,22 @@ namespace ZBCommonControls.Tests
 		}
 
 		[Fact]
-		public void DuplicateKeyIsRefused()
+		public void KeysCoverPlacedItemsAndRepeatedTextAndSeparators()
 		{
-			Form form;
-			ComboBox combo = Colours(out form);
+			ComboBox combo = new ComboBox { Bounds = new Rectangle(10, 10, 150, 22) };
+			Ui.Show(combo);
+			// Placed in the list as the designer does, not through AddItem.
+			combo.Items.Add(new ImageComboItem { Item = "Red", Key = "r" });
+			combo.AddItem("Blue");
+			combo.AddItem("Blue");
+			combo.AddSeparator(Color.Gray);
+			combo.AddSeparator(Color.Gray);
 
-			Assert.Throws<ArgumentException>(() => combo.AddItem("Rose", "r"));
+			Assert.Equal(5, combo.ItemCount);
+			combo.SelectItem("r");
+			Assert.Equal(0, combo.SelectedIndex);
+			// A repeated key finds the item added last.
+			Assert.Equal(2, combo.FindItem("Blue"));
 		}
 
 		[Fact]
@@ -104,7 +113,7 @@ namespace ZBCommonControls.Tests
 			combo.DeleteItem(0);
 			Assert.Equal(3, combo.ItemCount);
 			Assert.Equal(-1, combo.SelectedIndex);
-			Assert.Throws<KeyNotFoundException>(() => combo.FindItem("r"));
+			Assert.Equal(-1, combo.FindItem("r"));
 			Assert.Equal(2, combo.FindItem("Blue"));
 
 			combo.SelectedIndex = 2;

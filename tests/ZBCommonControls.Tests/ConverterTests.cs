@@ -57,5 +57,16 @@ namespace ZBCommonControls.Tests
 			foreach (object value in new object[] { style, new StyleDropDownProperty(), new StyleTextBoxProperty(), new StyleProgressProperty(), new StyleButtonProperty(), new StyleToolBarProperty() })
 				Assert.Equal(string.Empty, TypeDescriptor.GetConverter(value).ConvertToString(value));
 		}
+
+		[Fact]
+		public void ToolbarBorderWidthOtherThanItsStartIsSaved()
+		{
+			StyleToolBarProperty style = new Toolbar().StyleToolBar;
+			PropertyDescriptor borderWidth = TypeDescriptor.GetProperties(style)["BorderWidth"];
+
+			Assert.False(borderWidth.ShouldSerializeValue(style));
+			style.BorderWidth = 1;
+			Assert.True(borderWidth.ShouldSerializeValue(style));
+		}
 	}
 }

@@ -85,5 +85,14 @@ namespace ZBCommonControls.Tests
 			Assert.True(group.IsDisposed);
 			Assert.DoesNotContain(group, form.Controls.Cast<Control>());
 		}
+
+		[Fact]
+		public void CornersEditedOnOneGroupStayThere()
+		{
+			Group edited = new Group();
+			edited.Corners.TopLeft = 9;
+
+			Assert.Equal(3, new Group().Corners.TopLeft);
+		}
 	}
 }

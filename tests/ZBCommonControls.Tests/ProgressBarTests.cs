@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -67,6 +69,30 @@ namespace ZBCommonControls.Tests
 			Bitmap b = Ui.Paint(bar);
 			for (int x = 0; x < 200; x++)
 				Ui.AssertColor(bar.Parent.BackColor, b, x, 22);
+		}
+
+		/// <summary>
+		/// Shows a running bar, closes its form and hands back only a weak reference to it.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static WeakReference ShowAndClose()
+		{
+			ProgressBar bar = new ProgressBar { Bounds = new Rectangle(0, 0, 200, 30), Interval = 5 };
+			Ui.Show(bar).Close();
+			return new WeakReference(bar);
+		}
+
+		[Fact]
+		public void ClosedFormLetsRunningBarGo()
+		{
+			WeakReference bar = ShowAndClose();
+			for (int i = 0; i < 5; i++)
+			{
+				GC.Collect();
+				GC.WaitForPendingFinalizers();
+				Application.DoEvents();
+			}
+			Assert.False(bar.IsAlive);
 		}
 	}
 }

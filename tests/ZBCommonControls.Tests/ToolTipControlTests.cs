@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -9,8 +10,13 @@ namespace ZBCommonControls.Tests
 	/// </summary>
 	public class ToolTipControlTests
 	{
+		static ToolTip Tip(Control control)
+		{
+			return (ToolTip)control.GetType().GetField("error", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+		}
+
 		[Fact]
-		public void ErrorMessageShowsWhilePointerRests()
+		public void ErrorTipShowsWhilePointerRestsAndANewErrorReplacesIt()
 		{
 			ComboBox combo = new ComboBox { Bounds = new Rectangle(10, 10, 150, 22) };
 			ZBTextBox box = new ZBTextBox { Bounds = new Rectangle(10, 60, 150, 24) };
@@ -21,6 +27,13 @@ namespace ZBCommonControls.Tests
 			// Past InitialDelay the tip shows and its timer takes AutoPopDelay.
 			Ui.Rest(combo, 600);
 			Ui.Rest(box, 600);
+
+			// A new error disposes the earlier tip, which then leaves the control.
+			ToolTip comboTip = Tip(combo), boxTip = Tip(box);
+			combo.SetError("Pick another");
+			box.SetError("Still wrong");
+			Assert.Equal(string.Empty, comboTip.GetToolTip(combo));
+			Assert.Equal(string.Empty, boxTip.GetToolTip(box));
 		}
 
 		[Fact]
