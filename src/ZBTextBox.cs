@@ -437,9 +437,9 @@ namespace ZBCommonControls
 
 		protected override bool IsInputKey(Keys keyData)
 		{
-			// Excludes that one key combination from input keys, leaving every other key as the
-			// base class decides.
-			return base.IsInputKey(keyData) && (keyData != (Keys.LButton | Keys.Back | Keys.Shift));
+			// Shift+Tab is never an input key, so it still moves the focus back; every other key
+			// is as the base class decides.
+			return base.IsInputKey(keyData) && (keyData != (Keys.Shift | Keys.Tab));
 		}
 
 		protected void control_KeyPress(object sender, KeyPressEventArgs e)
