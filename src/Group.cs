@@ -312,7 +312,7 @@ namespace ZBCommonControls
 			GraphicsPath path = Graphics.GetRoundedRectanglePath(rectBackground, _corners);
 			
 			// Create an region from path
-			Region regTemp = new Region(path);
+			Region regHeader = new Region(path);
 			
 			// Create a complement region
 			Region regComp = new Region(new Rectangle(0, 0, Width, Height));
@@ -345,11 +345,11 @@ namespace ZBCommonControls
 					                          (Width - currentStyle.BorderWidth), 
 					                          (Height - intHeaderSize));
 
-					// After both excludes, regTemp holds the header strip and regComp holds the
+					// After both excludes, regHeader holds the header strip and regComp holds the
 					// body plus whatever lies outside the rounded path; the body brush fills
 					// regComp while the clip keeps it inside the corners.
-					regTemp.Exclude(rectGroup);
-					regComp.Exclude(regTemp);
+					regHeader.Exclude(rectGroup);
+					regComp.Exclude(regHeader);
 
 					break;
 					
@@ -364,8 +364,8 @@ namespace ZBCommonControls
 					// give Y = 82.
 					textRect.Y = (Height - intHeaderSize - 1);	
 
-					regTemp.Exclude(rectGroup);
-					regComp.Exclude(regTemp);
+					regHeader.Exclude(rectGroup);
+					regComp.Exclude(regHeader);
 
 					break;
 
@@ -381,7 +381,7 @@ namespace ZBCommonControls
 					// For the side headers the top strip rectangle is excluded as well, since the
 					// strip is painted under the rotation set below, where it lands along the
 					// side.
-					regTemp.Exclude(new Rectangle(0, 
+					regHeader.Exclude(new Rectangle(0, 
 					                              intHeaderSize, 
 					                              rectBackground.Width, 
 					                              rectBackground.Height - intHeaderSize));
@@ -394,7 +394,7 @@ namespace ZBCommonControls
 					                         rectBackground.Height, 
 					                         intHeaderSize);
 
-					regTemp.Exclude(new Rectangle(0, 
+					regHeader.Exclude(new Rectangle(0, 
 					                              intHeaderSize, 
 					                              rectBackground.Width, 
 					                              rectBackground.Height - intHeaderSize));
@@ -436,7 +436,7 @@ namespace ZBCommonControls
 				
 				// Draw header region
 				e.Graphics.FillRegion(Graphics.GetGradientBrush(textRect, currentStyle.Header), 
-				                      regTemp);
+				                      regHeader);
 
 				// For text transformation need to pass a rectangle
 				// for drawing to work properly for transformed text
