@@ -228,8 +228,7 @@ namespace ZBCommonControls
                     //set index on container.Control dropdown list
                     container.Control.SelectedIndex = _selectedIndex;
 
-					EventArgs e = new EventArgs();
-					OnSelectedIndexChanged( e );
+					OnSelectedIndexChanged( EventArgs.Empty );
 
 					// If the control is in an error condition then should now clear this condition...
 					if (Error)
@@ -552,12 +551,12 @@ namespace ZBCommonControls
 		{
 			// Decide if it is over a separator...
 			ImageList lb = sender as ImageList;
-			int i = container.Control.TopIndex;
+			int topIndex = container.Control.TopIndex;
 			if (lb.SelectedItem is SeparatorItem)
 			{
 				// Restore the previous selection and scroll position.
 				lb.SelectedIndex = _selectedIndex;
-				container.Control.TopIndex = i;
+				container.Control.TopIndex = topIndex;
 			}
 		}
 
@@ -792,7 +791,7 @@ namespace ZBCommonControls
 		{
 			Graphics.Optimize( e );
 			StyleDropDownProperty style = GetCurrentStyle();
-			bool hasShadow = !(style.GradientStyle == GradientStyle.Flat);
+			bool hasShadow = style.GradientStyle != GradientStyle.Flat;
 
 			// Put background image in place.
 			Rectangle rectBackground = Graphics.ControlGetBackground( this.Size,
@@ -1309,7 +1308,7 @@ namespace ZBCommonControls
 			StringFormat stringFormat = new StringFormat();
 			RectangleF rect = new RectangleF( 0.0f, 0.0f, 1000.0f, 1000.0f );
 			CharacterRange[] characterRanges = { new CharacterRange( 0, text.Length ) };
-			Region[] stringRegions = new Region[1];
+			Region[] stringRegions;
 
 			stringFormat.SetMeasurableCharacterRanges( characterRanges );
 			stringRegions = graphics.MeasureCharacterRanges( text, font, rect, stringFormat );
@@ -1346,7 +1345,7 @@ namespace ZBCommonControls
 					}
 					++index;
 				}
-				isDictionaryReady = (index == 0 ? false : true); // Indicate ready state found.
+				isDictionaryReady = index != 0; // Indicate ready state found.
 			}
 		}
 
